@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using NUnit.Framework;
-using NUnit.Framework.SyntaxHelpers;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Firefox;
 
@@ -48,7 +47,7 @@ namespace Selenium.Examples
             _driver = new FirefoxDriver();
             // The implicit wait also applies to FindElements, so a missing id stalls up to 30
             // seconds before returning empty.
-            _driver.Manage().Timeouts().ImplicitlyWait(TimeSpan.FromSeconds(30));
+            _driver.Manage().Timeouts().ImplicitWait = TimeSpan.FromSeconds(30);
         }
 
         [Test]
@@ -69,6 +68,16 @@ namespace Selenium.Examples
 
             var options = _seleniumHelpers.GetNumberOfOptionsInSelect("CarList");
             Assert.That(options, Is.EqualTo(4));
+        }
+
+        [Test]
+        public void MissingTable_NumberOfRows_ShouldEqualZero()
+        {
+            _driver.Navigate().GoToUrl("http://www.sample-site.example");
+            _seleniumHelpers = new SeleniumHelpers(_driver);
+
+            var rows = _seleniumHelpers.GetNumberOfRowsInTable("missing-table");
+            Assert.That(rows, Is.EqualTo(0));
         }
     }
 }
