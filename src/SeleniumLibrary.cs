@@ -31,7 +31,7 @@ namespace Selenium.Examples
             // includes options inside optgroups.
             return _driver.FindElements(By.Id(selectId))
                 .Select(webElement => webElement.FindElements(By.XPath(".//option")))
-                .Select(rows => rows.Count)
+                .Select(options => options.Count)
                 .FirstOrDefault();
         }
     }
